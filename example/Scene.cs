@@ -6,8 +6,8 @@ using UnityEngine;
 /// as sizes; units are metres.
 /// </summary>
 public class Scene {
-    public GameObject rig, left, right, marker, floor, drum, xylophone, mallet, otherMallet, blinker;
-    public GameObject secondRig, turner, wand, cube;
+    public GameObject rig, left, right, marker, drum, xylophone, mallet, otherMallet, blinker;
+    public GameObject secondRig, wand, cube;
     public GameObject soundBoard, soundBoardVRTK, loopBoard, loopBoardOld;
     public SteamVR_Controller.Device leftInput, rightInput, turnerInput, wandInput;
 
@@ -19,7 +19,7 @@ public class Scene {
         rightInput = SteamVR_Controller.Input(2);
         turnerInput = SteamVR_Controller.Input(3);
         wandInput = SteamVR_Controller.Input(4);
-        floor = Make("Floor", null, 0, 0, 0);
+        GameObject floor = Make("Floor", null, 0, 0, 0);
         Box(floor, new Vector3(40, 1, 40), false).center = new Vector3(0, -0.5f, 0);
 
         // The teleport marker is on layer 2 ("Ignore Raycast") so that the right hand's ray
@@ -58,7 +58,7 @@ public class Scene {
         // ControllerScript and telnorixWand2 read the same buttons as WandController, so each
         // has a tracked object of its own on a second rig.
         secondRig = Make("[CameraRig] (1)", null, 10, 0, 10);
-        turner = Make("Controller", secondRig, -0.3f, 1, 0);
+        GameObject turner = Make("Controller", secondRig, -0.3f, 1, 0);
         turner.AddComponent<SteamVR_TrackedObject>().index = 3;
         turner.AddComponent<ControllerScript>();
         wand = Make("Wand", secondRig, 0.3f, 1, 0);

@@ -11,7 +11,7 @@ namespace UnityEngine;
 /// </summary>
 public class GameObject {
     internal static readonly List<GameObject> all = new List<GameObject>();
-    internal readonly List<Component> components = new List<Component>();
+    readonly List<Component> components = new List<Component>();
     public string name;
     public string tag = "Untagged";
     public int layer;
