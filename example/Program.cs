@@ -28,6 +28,7 @@ room.leftInput.Hold(EVRButtonId.k_EButton_ApplicationMenu, false);
 room.Frames(2);
 
 Say("The right hand grabs a mallet and throws it down onto the xylophone");
+Vector3 rest = room.right.transform.localPosition;
 room.right.transform.position = room.mallet.transform.position;
 room.Frames(1);
 room.rightInput.Hold(EVRButtonId.k_EButton_Grip, true);
@@ -36,7 +37,7 @@ room.right.transform.position -= new Vector3(0, 0.02f, 0);
 room.rightInput.Hold(EVRButtonId.k_EButton_Grip, false);
 room.Frames(15);
 Say("Mallet velocity " + room.mallet.GetComponent<Rigidbody>().velocity);
-room.right.transform.localPosition = new Vector3(0.3f, 1, 0);
+room.right.transform.localPosition = rest;
 
 Say("The left hand freezes the other mallet with A and leaves it hanging");
 room.leftInput.Hold(EVRButtonId.k_EButton_A, true);
@@ -75,14 +76,11 @@ room.Frames(50);
 Say("Colour " + room.blinker.GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
 
 Say("The left hand presses buttons on the four boards, and they play for a bar");
-room.Touch(room.left, Scene.Key(room.soundBoard, 0, 1));
-room.Touch(room.left, Scene.Key(room.soundBoard, 0, -1));
-room.Touch(room.left, Scene.Key(room.soundBoardVRTK, 1, 2));
-room.Touch(room.left, Scene.Key(room.soundBoardVRTK, 1, -1));
+room.Choose(room.soundBoard, 0, 1);
+room.Choose(room.soundBoardVRTK, 1, 2);
 room.Touch(room.left, Scene.Key(room.loopBoard, 0, 0));
 room.Touch(room.left, Scene.Key(room.loopBoard, 3, 3));
-room.Touch(room.left, Scene.Key(room.loopBoardOld, 2, 1));
-room.Touch(room.left, Scene.Key(room.loopBoardOld, 2, -1));
+room.Choose(room.loopBoardOld, 2, 1);
 room.Frames(100);
 
 static void Say(string text)

@@ -129,6 +129,15 @@ public class Scene {
         return board.transform.position + new Vector3(column, 0, row < 0 ? -1.5f : row);
     }
 
+    /// <summary>
+    /// The left hand picks a button in a column, then turns on that column's control button.
+    /// </summary>
+    public void Choose(GameObject board, int column, int row)
+    {
+        Touch(left, Key(board, column, row));
+        Touch(left, Key(board, column, -1));
+    }
+
     static GameObject Make(string name, GameObject parent, float x, float y, float z)
     {
         GameObject made = new GameObject(name);

@@ -83,6 +83,8 @@ public class InstrumentTests : RoomTest {
         StaticButtonScript button = room.soundBoard.GetComponent<SoundBoardScript>().controlButtons[0];
         Transform cylinder = button.transform.FindChild("Cylinder");
         Vector3 key = Scene.Key(room.soundBoard, 0, -1);
+        Vector3 leftRest = room.left.transform.localPosition;
+        Vector3 rightRest = room.right.transform.localPosition;
         room.left.transform.position = key;
         room.Frames(15);
         Assert.True(button.on);
@@ -91,8 +93,8 @@ public class InstrumentTests : RoomTest {
         room.right.transform.position = key;
         room.Frames(2);
         Assert.True(button.on);
-        room.left.transform.localPosition = new Vector3(-0.3f, 1, 0);
-        room.right.transform.localPosition = new Vector3(0.3f, 1, 0);
+        room.left.transform.localPosition = leftRest;
+        room.right.transform.localPosition = rightRest;
         room.Frames(15);
         Assert.Equal(0f, cylinder.localPosition.y);
         room.Touch(room.left, key);
@@ -104,8 +106,7 @@ public class InstrumentTests : RoomTest {
     public void SequencerPlaysTheSelectedRowOnTheBeatsWhoseControlIsOn()
     {
         Transform column = room.soundBoard.GetComponent<SoundBoardScript>().buttonColumns[1];
-        room.Touch(room.left, Scene.Key(room.soundBoard, 1, 2));
-        room.Touch(room.left, Scene.Key(room.soundBoard, 1, -1));
+        room.Choose(room.soundBoard, 1, 2);
         for (int row = 0; row < 4; row++)
         {
             Transform button = Row(column, "StaticButton", row).FindChild("buttonCollider");
@@ -123,10 +124,9 @@ public class InstrumentTests : RoomTest {
     {
         Transform column = room.soundBoardVRTK.GetComponent<SoundBoardScriptVRTK>().buttonColumns[2];
         room.Frames(1);
-        Assert.Equal(Color.blue, Row(column, "Button", 0).FindChild("Cylinder").GetComponent<MeshRenderer>().material.color);
-        room.Touch(room.left, Scene.Key(room.soundBoardVRTK, 2, 1));
-        room.Touch(room.left, Scene.Key(room.soundBoardVRTK, 2, -1));
-        Assert.Equal(Color.red, Row(column, "Button", 0).FindChild("Cylinder").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(Color.blue, Shown(column, 0));
+        room.Choose(room.soundBoardVRTK, 2, 1);
+        Assert.Equal(Color.red, Shown(column, 0));
         room.Frames(100);
         Assert.Equal(1, Plays("sequencerVRTK "));
         Assert.Equal("sequencerVRTK 9", room.soundBoardVRTK.transform.FindChild("Speaker").GetComponents<AudioSource>()[2].clip.name);
@@ -156,13 +156,20 @@ public class InstrumentTests : RoomTest {
     {
         Transform column = room.loopBoardOld.GetComponent<LoopBoardScriptVRTK_old>().buttonColumns[2];
         room.Frames(1);
-        Assert.Equal(Color.blue, Row(column, "Button", 0).FindChild("Cylinder").GetComponent<MeshRenderer>().material.color);
-        room.Touch(room.left, Scene.Key(room.loopBoardOld, 2, 3));
-        room.Touch(room.left, Scene.Key(room.loopBoardOld, 2, -1));
-        Assert.Equal(Color.blue, Row(column, "Button", 3).FindChild("Cylinder").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(Color.blue, Shown(column, 0));
+        room.Choose(room.loopBoardOld, 2, 3);
+        Assert.Equal(Color.blue, Shown(column, 3));
         room.Frames(40);
         Assert.Equal(1, Plays("columnLoop "));
         Assert.Equal("columnLoop 11", room.loopBoardOld.transform.FindChild("Speaker").GetComponents<AudioSource>()[2].clip.name);
+    }
+
+    /// <summary>
+    /// The colour a VRTK board shows on a row's button.
+    /// </summary>
+    static Color Shown(Transform column, int row)
+    {
+        return Row(column, "Button", row).FindChild("Cylinder").GetComponent<MeshRenderer>().material.color;
     }
 
     static Transform Row(Transform column, string button, int row)

@@ -79,11 +79,23 @@ public static class SteamVR_Controller {
 
         public Vector2 GetAxis(EVRButtonId buttonId) => axes[buttonId - EVRButtonId.k_EButton_Axis0];
 
-        public bool GetPress(ulong buttonMask) => (Read().now & buttonMask) != 0;
+        public bool GetPress(ulong buttonMask)
+        {
+            Read();
+            return (now & buttonMask) != 0;
+        }
 
-        public bool GetPressDown(ulong buttonMask) => (Read().now & ~before & buttonMask) != 0;
+        public bool GetPressDown(ulong buttonMask)
+        {
+            Read();
+            return (now & ~before & buttonMask) != 0;
+        }
 
-        public bool GetPressUp(ulong buttonMask) => (Read().before & ~now & buttonMask) != 0;
+        public bool GetPressUp(ulong buttonMask)
+        {
+            Read();
+            return (before & ~now & buttonMask) != 0;
+        }
 
         public bool GetPress(EVRButtonId buttonId) => GetPress(Mask(buttonId));
 
@@ -93,7 +105,7 @@ public static class SteamVR_Controller {
 
         static ulong Mask(EVRButtonId button) => 1ul << (int)button;
 
-        Device Read()
+        void Read()
         {
             if (frame != Time.frameCount)
             {
@@ -101,7 +113,6 @@ public static class SteamVR_Controller {
                 before = now;
                 now = held;
             }
-            return this;
         }
     }
 }
