@@ -33,7 +33,7 @@ room.right.transform.position = room.mallet.transform.position;
 room.Frames(1);
 room.rightInput.Hold(EVRButtonId.k_EButton_Grip, true);
 room.Frames(1);
-room.right.transform.position -= new Vector3(0, 0.02f, 0);
+room.right.transform.position -= new Vector3(0, 0.04f, 0);
 room.rightInput.Hold(EVRButtonId.k_EButton_Grip, false);
 room.Frames(15);
 Say("Mallet velocity " + room.mallet.GetComponent<Rigidbody>().velocity);

@@ -75,9 +75,8 @@ public class WandController : MonoBehaviour {
                 if (!freeze)
                 {
                     pickupObject.GetComponent<Rigidbody>().isKinematic = false;
-                    // The change over one frame times 100 gives the throw speed; a move of 0.02
-                    // units gives 2 units per second.
-                    pickupObject.GetComponent<Rigidbody>().velocity = (pickupObject.transform.position - oldPos) * 100f;
+                    // The change over one frame divided by the frame's time gives the throw speed.
+                    pickupObject.GetComponent<Rigidbody>().velocity = (pickupObject.transform.position - oldPos) / Time.deltaTime;
                 }
                 
                 pickupObject.transform.parent = null;
@@ -219,6 +218,11 @@ public class WandController : MonoBehaviour {
             else
             {
                 teleportCollider.GetComponent<MeshRenderer>().enabled = false;
+                // Letting go while aimed off the floor hides the line too.
+                if (controller.GetPressUp(EVRButtonId.k_EButton_A))
+                {
+                    drawLine = false;
+                }
             }
 
 
@@ -259,7 +263,7 @@ public class WandController : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        if (other.tag == "object")
+        if (other.tag == "object" && other.gameObject == pickupObject)
         {
             // A frozen object stays kinematic when it leaves the hand's trigger.
             if (!freeze)

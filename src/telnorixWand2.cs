@@ -56,7 +56,9 @@ public class telnorixWand2 : MonoBehaviour {
 
     void OnTriggerExit(Collider collider)
     {
-        // Any collider exiting clears the pickup, not only the one held.
-        pickup = null;
+        if (collider.gameObject == pickup)
+        {
+            pickup = null;
+        }
     }
 }

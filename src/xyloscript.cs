@@ -8,9 +8,9 @@ public class xyloscript : MonoBehaviour {
     AudioSource audio;
     float onePercent;
     /// <summary>
-    /// Reference speed for full volume; the value is used as given.
+    /// Reference speed for full volume, in units per second.
     /// </summary>
-    float maxForce = 0.001f * 1.289984f * 0.001f;
+    float maxForce = 1.289984f;
     internal float volume = 1;
 
     bool[] xylo = new bool[2];

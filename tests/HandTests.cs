@@ -27,6 +27,12 @@ public class HandTests : RoomTest {
         Assert.False(room.left.transform.FindChild("Menu").gameObject.activeSelf);
         room.leftInput.Hold(Menu, false);
 
+        // Another object passing through the hand leaves the held one held.
+        Vector3 otherRest = room.otherMallet.transform.position;
+        room.otherMallet.transform.position = room.left.transform.position;
+        room.Frames(1);
+        room.otherMallet.transform.position = otherRest;
+        room.Frames(1);
         room.left.transform.position += new Vector3(0, 0.5f, 0);
         room.Frames(1);
         Assert.Equal(1.5f, room.mallet.transform.position.y, 4);
@@ -35,7 +41,7 @@ public class HandTests : RoomTest {
         room.Frames(1);
         Assert.Null(room.mallet.transform.parent);
         Assert.False(body.isKinematic);
-        Assert.Equal(2f, body.velocity.x, 3);
+        Assert.Equal(1f, body.velocity.x, 3);
     }
 
     [Fact]
@@ -166,6 +172,10 @@ public class HandTests : RoomTest {
         room.wandInput.Hold(Grip, true);
         room.Frames(1);
         Assert.Equal(room.wand.transform, room.cube.transform.parent);
+        room.mallet.transform.position = room.wand.transform.position;
+        room.Frames(1);
+        room.mallet.transform.position = new Vector3(1.8f, 1, 2);
+        room.Frames(1);
         room.wandInput.Hold(Grip, false);
         room.Frames(1);
         Assert.Null(room.cube.transform.parent);

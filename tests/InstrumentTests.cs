@@ -28,11 +28,11 @@ public class InstrumentTests : RoomTest {
     [Fact]
     public void XylophoneVolumeFollowsMalletSpeedAndEachMalletLeavesBeforeStrikingAgain()
     {
-        const float referenceSpeed = 0.001f * 1.289984f * 0.001f;
+        const float referenceSpeed = 1.289984f;
         AudioSource bar = room.xylophone.GetComponent<AudioSource>();
         Vector3 rest = room.mallet.transform.position;
         room.mallet.GetComponent<Rigidbody>().velocity = new Vector3(0, -referenceSpeed / 2, 0);
-        room.otherMallet.GetComponent<Rigidbody>().velocity = new Vector3(0, -1, 0);
+        room.otherMallet.GetComponent<Rigidbody>().velocity = new Vector3(0, -3, 0);
         room.Frames(1);
         room.mallet.transform.position = room.xylophone.transform.position;
         room.Frames(1);

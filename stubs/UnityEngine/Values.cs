@@ -23,6 +23,8 @@ public record struct Vector3(float x, float y, float z) {
 
     public static Vector3 operator *(Vector3 a, float d) => N.Vector3.Multiply(a, d);
 
+    public static Vector3 operator /(Vector3 a, float d) => N.Vector3.Divide(a, d);
+
     public static implicit operator N.Vector3(Vector3 v) => new N.Vector3(v.x, v.y, v.z);
 
     public static implicit operator Vector3(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
