@@ -172,9 +172,10 @@ public class HandTests : RoomTest {
         room.wandInput.Hold(Grip, true);
         room.Frames(1);
         Assert.Equal(room.wand.transform, room.cube.transform.parent);
+        Vector3 malletRest = room.mallet.transform.position;
         room.mallet.transform.position = room.wand.transform.position;
         room.Frames(1);
-        room.mallet.transform.position = new Vector3(1.8f, 1, 2);
+        room.mallet.transform.position = malletRest;
         room.Frames(1);
         room.wandInput.Hold(Grip, false);
         room.Frames(1);
