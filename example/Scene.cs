@@ -109,7 +109,7 @@ public class Scene {
     }
 
     /// <summary>
-    /// Moves the hand to a place for a few frames, and back where it was.
+    /// Moves the hand, or another object, to a place for a few frames, and back where it was.
     /// </summary>
     public void Touch(GameObject hand, Vector3 place)
     {

@@ -28,11 +28,7 @@ public class HandTests : RoomTest {
         room.leftInput.Hold(Menu, false);
 
         // Another object passing through the hand leaves the held one held.
-        Vector3 otherRest = room.otherMallet.transform.position;
-        room.otherMallet.transform.position = room.left.transform.position;
-        room.Frames(1);
-        room.otherMallet.transform.position = otherRest;
-        room.Frames(1);
+        room.Touch(room.otherMallet, room.left.transform.position);
         room.left.transform.position += new Vector3(0, 0.5f, 0);
         room.Frames(1);
         Assert.Equal(1.5f, room.mallet.transform.position.y, 4);
@@ -172,11 +168,7 @@ public class HandTests : RoomTest {
         room.wandInput.Hold(Grip, true);
         room.Frames(1);
         Assert.Equal(room.wand.transform, room.cube.transform.parent);
-        Vector3 malletRest = room.mallet.transform.position;
-        room.mallet.transform.position = room.wand.transform.position;
-        room.Frames(1);
-        room.mallet.transform.position = malletRest;
-        room.Frames(1);
+        room.Touch(room.mallet, room.wand.transform.position);
         room.wandInput.Hold(Grip, false);
         room.Frames(1);
         Assert.Null(room.cube.transform.parent);
